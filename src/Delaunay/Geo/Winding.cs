@@ -1,0 +1,7 @@
+namespace Delaunay.Geo
+{
+	public enum Winding
+	{
+		NONE = 0, CLOCKWISE, COUNTERCLOCKWISE
+	}
+}

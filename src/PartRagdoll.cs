@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class PartRagdoll : MonoBehaviour
+{
+    public Ragdoll parentRagdoll;
+}
