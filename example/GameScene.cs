@@ -30,7 +30,7 @@ public static class GameScene
         managers.AddComponent<CoinsManager>();
         managers.AddComponent<TimerGiftManager>();
         managers.AddComponent<SoundManager>();
-        managers.AddComponent<ShadowsManager>().prefabShadow = Prefab(New("Shadow")).transform;
+        managers.AddComponent<ShadowsManager>().prefabShadow = Host.Prefab(New("Shadow")).transform;
         managers.AddComponent<AdmobManager>();
         BaseMenu menu = managers.AddComponent<BaseMenu>();
 
@@ -50,7 +50,7 @@ public static class GameScene
         }
 
         // Prefabs
-        GameObject spear = Prefab(New("Spear"));
+        GameObject spear = Host.Prefab(New("Spear"));
         spear.AddComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Static;
         Box(spear, 2, 0.2f, true);
         spear.AddComponent<SpriteRenderer>();
@@ -62,7 +62,7 @@ public static class GameScene
         spearScript.audioClipKnock = new AudioClip();
         Shadow(spear);
 
-        GameObject helmet = Prefab(New("Helmet", null, 0, 0, onlyGround));
+        GameObject helmet = Host.Prefab(New("Helmet", null, 0, 0, onlyGround));
         helmet.AddComponent<SpriteRenderer>();
         Box(helmet, 0.8f, 0.4f, false);
         helmet.AddComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Static;
@@ -70,7 +70,7 @@ public static class GameScene
         Helmet helmetScript = helmet.AddComponent<Helmet>();
         Shadow(helmet);
 
-        GameObject heartPrefab = Prefab(New("Heart", null, 0, 0, heart));
+        GameObject heartPrefab = Host.Prefab(New("Heart", null, 0, 0, heart));
         heartPrefab.tag = "Heart";
         Box(heartPrefab, 1, 1, true);
         heartPrefab.AddComponent<CustomAudioSource>();
@@ -79,17 +79,17 @@ public static class GameScene
         game.prefabBloodMin = Blood("BloodMin");
         game.prefabBloodMiddle = Blood("BloodMiddle");
         game.prefabBloodMax = Blood("BloodMax");
-        GameObject plusCoins = Prefab(New("PlusCoins"));
+        GameObject plusCoins = Host.Prefab(New("PlusCoins"));
         game.prefabPlusCoinsInGame = plusCoins.AddComponent<PlusCoinsInGame>();
         game.prefabPlusCoinsInGame.textCoins = Label("Coins", plusCoins.transform);
 
-        GameObject healing = Prefab(New("Healing"));
+        GameObject healing = Host.Prefab(New("Healing"));
         healing.AddComponent<CustomAudioSource>();
-        GameObject shield = Prefab(New("Shield"));
+        GameObject shield = Host.Prefab(New("Shield"));
         GameObject shieldCollider = New("ShieldCollider", shield.transform, 1.5f, 2.5f, player);
         shieldCollider.tag = "Shield";
         Box(shieldCollider, 3, 5, true);
-        GameObject rain = Prefab(New("RainArrows"));
+        GameObject rain = Host.Prefab(New("RainArrows"));
         RainArrowsBuster rainScript = rain.AddComponent<RainArrowsBuster>();
         rainScript.prefabArrow = spearScript;
         rainScript.trSpawner = New("Spawner", rain.transform, 2, 14).transform;
@@ -116,8 +116,8 @@ public static class GameScene
 
         Ragdoll walking = Fighter("Enemy1", null, 0, 0, enemy);
         walking.gameObject.AddComponent<MoveEnemy>();
-        game.prefabRagdollEnemy1 = Prefab(walking.gameObject);
-        GameObject platform = Prefab(New("Platform", null, 0, 0, enemy));
+        game.prefabRagdollEnemy1 = Host.Prefab(walking.gameObject);
+        GameObject platform = Host.Prefab(New("Platform", null, 0, 0, enemy));
         platform.tag = "MovePlatform";
         Box(platform, 3, 0.4f, false);
         MovePlatform movePlatform = platform.AddComponent<MovePlatform>();
@@ -163,7 +163,7 @@ public static class GameScene
             shop.buttonsPages[i] = page;
         }
         shop.containerCells = shop.pages[0].transform;
-        ShopBusterCell cell = Prefab(Ui("Cell", null)).AddComponent<ShopBusterCell>();
+        ShopBusterCell cell = Host.Prefab(Ui("Cell", null)).AddComponent<ShopBusterCell>();
         cell.imageIcon = cell.gameObject.AddComponent<Image>();
         cell.textTitle = Label("Title", cell.transform);
         cell.textDescription = Label("Description", cell.transform);
@@ -178,7 +178,7 @@ public static class GameScene
 
         menu.playMenu = Ui("PlayMenu", canvas);
         menu.playMenu.AddComponent<PlayMenu>().textScore = Label("Score", menu.playMenu.transform, "0");
-        ButtonBuster button = Prefab(Ui("ButtonBuster", null)).AddComponent<ButtonBuster>();
+        ButtonBuster button = Host.Prefab(Ui("ButtonBuster", null)).AddComponent<ButtonBuster>();
         button.gameObject.AddComponent<Animator>();
         button.imageIcon = button.gameObject.AddComponent<Image>();
         button.textTimer = Label("Reload", button.transform);
@@ -204,7 +204,7 @@ public static class GameScene
         skins.panelUnlockItem = unlock;
 
         menu.dropCoinsMenu = Ui("DropCoinsMenu", canvas).AddComponent<DropCoinsMenu>();
-        GameObject coin = Prefab(Ui("DropCoin", null));
+        GameObject coin = Host.Prefab(Ui("DropCoin", null));
         coin.AddComponent<DropCoin>();
         coin.AddComponent<Image>();
         menu.dropCoinsMenu.prefabDropCoin = (RectTransform)coin.transform;
@@ -246,7 +246,7 @@ public static class GameScene
 
     static GameObject Blood(string name)
     {
-        GameObject blood = Prefab(New(name));
+        GameObject blood = Host.Prefab(New(name));
         blood.AddComponent<ParticleSystem>();
         blood.AddComponent<Blood>();
         return blood;
@@ -286,6 +286,4 @@ public static class GameScene
         box.size = new Vector2(width, height);
         box.isTrigger = isTrigger;
     }
-
-    static GameObject Prefab(GameObject root) => Host.Prefab(root);
 }
