@@ -1,6 +1,5 @@
 // Plain stand-in for the Unity engine: plain 2D physics, the animator and components that only hold values.
 using System.Collections.Generic;
-using System.Linq;
 
 namespace UnityEngine
 {
@@ -107,7 +106,7 @@ namespace UnityEngine
         {
             triggers.Add(name);
             if (enabled && events.TryGetValue(name, out string method))
-                foreach (var script in gameObject.components.OfType<MonoBehaviour>().ToList()) Host.Call(script, method);
+                Host.Send(gameObject, method);
         }
     }
 

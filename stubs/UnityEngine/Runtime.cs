@@ -93,7 +93,7 @@ namespace UnityEngine
             {
                 Time.deltaTime = Time.fixedDeltaTime;
                 Each("FixedUpdate");
-                foreach (var rb in Live<Rigidbody2D>()) rb.Step();
+                foreach (var rb in Object.FindObjectsOfType<Rigidbody2D>()) rb.Step();
                 Triggers();
                 Time.deltaTime = 1 / 60f;
                 Starts();
@@ -131,11 +131,9 @@ namespace UnityEngine
             foreach (var g in objects.Where(g => g.transform.parent is null).ToList()) Activate(g);
         }
 
-        static IEnumerable<T> Live<T>() => objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<T>()).ToList();
-
         static void Starts()
         {
-            foreach (var s in Live<MonoBehaviour>().Where(s => s.enabled && !s.started))
+            foreach (var s in Object.FindObjectsOfType<MonoBehaviour>().Where(s => s.enabled && !s.started))
             {
                 s.started = true;
                 Call(s, "Start");
@@ -144,13 +142,13 @@ namespace UnityEngine
 
         static void Each(string method)
         {
-            foreach (var s in Live<MonoBehaviour>().Where(s => s.enabled && s.started)) Call(s, method);
+            foreach (var s in Object.FindObjectsOfType<MonoBehaviour>().Where(s => s.enabled && s.started)) Call(s, method);
         }
 
         /// <summary>OnTriggerEnter2D, to every script of both objects, when a moving collider starts to overlap another.</summary>
         static void Triggers()
         {
-            var colliders = Live<Collider2D>().Where(c => c.enabled).ToList();
+            var colliders = Object.FindObjectsOfType<Collider2D>().Where(c => c.enabled).ToList();
             var now = new HashSet<(Collider2D, Collider2D)>();
             var entered = new List<(Collider2D a, Collider2D b)>();
             for (int i = 0; i < colliders.Count; i++)
@@ -167,8 +165,8 @@ namespace UnityEngine
             foreach (var (a, b) in entered)
                 if (a && b && a.enabled && b.enabled)
                 {
-                    foreach (var s in a.gameObject.components.OfType<MonoBehaviour>().ToList()) Call(s, "OnTriggerEnter2D", b);
-                    foreach (var s in b.gameObject.components.OfType<MonoBehaviour>().ToList()) Call(s, "OnTriggerEnter2D", a);
+                    Send(a.gameObject, "OnTriggerEnter2D", b);
+                    Send(b.gameObject, "OnTriggerEnter2D", a);
                 }
         }
 
@@ -207,6 +205,12 @@ namespace UnityEngine
             }
             else ((Component)obj).gameObject.components.Remove((Component)obj);
             obj.destroyed = true;
+        }
+
+        /// <summary>Calls the method on every script of the object, disabled ones too.</summary>
+        internal static void Send(GameObject g, string method, params object[] args)
+        {
+            foreach (var script in g.components.OfType<MonoBehaviour>().ToList()) Call(script, method, args);
         }
 
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
