@@ -6,10 +6,8 @@ public class ShadowsManager : MonoBehaviour
     public static ShadowsManager instance;
     public Transform prefabShadow;
 
-    private List<RegisterShadow> registers = new List<RegisterShadow>();
-    private List<Transform> targets = new List<Transform>();
-    private List<Transform> shadows = new List<Transform>();
-    private List<float> koefs = new List<float>();
+    private List<(RegisterShadow register, Transform target, Transform shadow, float koefScaleY)> shadows =
+        new List<(RegisterShadow, Transform, Transform, float)>();
 
     void Awake()
     {
@@ -20,18 +18,15 @@ public class ShadowsManager : MonoBehaviour
     {
         foreach (Transform target in targetsShadow)
         {
-            registers.Add(register);
-            targets.Add(target);
-            shadows.Add(Instantiate(prefabShadow, transform));
-            koefs.Add(koefScaleY);
+            shadows.Add((register, target, Instantiate(prefabShadow, transform), koefScaleY));
         }
     }
 
     public void RemoveShadow(RegisterShadow register)
     {
-        for (int i = registers.Count - 1; i >= 0; i--)
+        for (int i = shadows.Count - 1; i >= 0; i--)
         {
-            if (registers[i] == register)
+            if (shadows[i].register == register)
             {
                 RemoveAt(i);
             }
@@ -44,25 +39,23 @@ public class ShadowsManager : MonoBehaviour
     void LateUpdate()
     {
         float groundY = GamePlayManager.instance.ground.transform.position.y;
-        for (int i = targets.Count - 1; i >= 0; i--)
+        for (int i = shadows.Count - 1; i >= 0; i--)
         {
-            if (!targets[i])
+            var (_, target, shadow, koefScaleY) = shadows[i];
+            if (!target)
             {
                 RemoveAt(i);
                 continue;
             }
-            float scale = Mathf.Clamp(1f - (targets[i].position.y - groundY) * 0.1f * koefs[i], 0f, 1f);
-            shadows[i].position = new Vector3(targets[i].position.x, groundY, 0);
-            shadows[i].localScale = new Vector3(scale, scale, 1);
+            float scale = Mathf.Clamp(1f - (target.position.y - groundY) * 0.1f * koefScaleY, 0f, 1f);
+            shadow.position = new Vector3(target.position.x, groundY, 0);
+            shadow.localScale = new Vector3(scale, scale, 1);
         }
     }
 
     private void RemoveAt(int i)
     {
-        Destroy(shadows[i].gameObject);
-        registers.RemoveAt(i);
-        targets.RemoveAt(i);
+        Destroy(shadows[i].shadow.gameObject);
         shadows.RemoveAt(i);
-        koefs.RemoveAt(i);
     }
 }
