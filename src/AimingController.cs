@@ -58,7 +58,7 @@ public class AimingController : BaseController
 
     public void Shoot()
     {
-        if (transform == GamePlayManager.instance.ragdollPlayer.transform)
+        if (GamePlayManager.instance.ragdollPlayer && transform == GamePlayManager.instance.ragdollPlayer.transform)
         {
             GamePlayManager.instance.ragdollPlayer.weapon.HideTrajectory();
         }

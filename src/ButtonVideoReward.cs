@@ -22,7 +22,7 @@ public class ButtonVideoReward : MonoBehaviour
     /// </summary>
     public void Refresh()
     {
-        bool canShow = AdmobManager.instance.NeedShowRewardedButton();
+        bool canShow = AdmobManager.instance && AdmobManager.instance.NeedShowRewardedButton();
         goActive.SetActive(canShow);
         goPassive.SetActive(!canShow);
     }

@@ -24,6 +24,10 @@ public class EnemyAimingController : AimingController
     {
         isAiming = true;
 
+        // With no player the last target is kept.
+        if (!GamePlayManager.instance.ragdollPlayer)
+            return;
+
         float angle = Mathf.Atan2(GamePlayManager.instance.ragdollPlayer.transform.position.y - transform.position.y, GamePlayManager.instance.ragdollPlayer.transform.position.x - transform.position.x) * Mathf.Rad2Deg;
 
         if (transform.localScale.x > 0)

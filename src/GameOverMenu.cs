@@ -32,7 +32,7 @@ public class GameOverMenu : MonoBehaviour
         ScoresManager.instance.TrySetBestScoreInLeaderboard(score);
         textScore.text = "SCORE: " + score;
         textBestScore.text = "BESTSCORE: " + ScoresManager.instance.GetBestScore();
-        bool canShow = AdmobManager.instance.NeedShowRewardedButton();
+        bool canShow = AdmobManager.instance && AdmobManager.instance.NeedShowRewardedButton();
         buttonRewardActive.SetActive(canShow);
         buttonRewardPassive.SetActive(!canShow);
     }

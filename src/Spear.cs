@@ -169,7 +169,7 @@ public class Spear : MonoBehaviour
 			float forceFactor = 200F;
 			coll.attachedRigidbody.AddForce(rigBody.velocity * forceFactor);
 
-			isConnectedToRagdoll = true;
+			isConnectedToRagdoll = hasFixJoint;
 
 			if (hasFixJoint)
 			{

@@ -72,6 +72,13 @@ public class JobTests : Play
             }
         }
         Assert.Equal(2, thrown.Count);
+        GamePlayManager.instance.ragdollPlayer = null;
+        for (int frame = 0; frame < 4 * 60; frame++)
+        {
+            Wait(1 / 60f);
+            thrown.UnionWith(Spears("EnemyBullet"));
+        }
+        Assert.Equal(3, thrown.Count);
     }
 
     [Fact]
@@ -324,7 +331,7 @@ public class JobTests : Play
         Throw(10);
         Assert.Equal(before + 4, shadows.Cast<Transform>().Count());
         Wait(3.5f);
-        Assert.Equal(before + 3, shadows.Cast<Transform>().Count());
+        Assert.Equal(before + 2, shadows.Cast<Transform>().Count());
         Assert.DoesNotContain(shadows.Cast<Transform>(), s => s.position.x > 40);
     }
 
