@@ -141,7 +141,7 @@ public class GamePlayManager : MonoBehaviour
     {
         score += value;
         var newcoin = Instantiate(prefabPlusCoinsInGame);
-        newcoin.SetVaue(value);
+        newcoin.SetValue(value);
         // The coin popup appears 3.7 units above the hit point.
         newcoin.transform.position = pos + new Vector3(0,3.7f,0);
 

@@ -11,7 +11,7 @@ public class PlusCoinsInGame : MonoBehaviour
         Destroy(gameObject, 1.5f);
     }
 
-    public void SetVaue(int value)
+    public void SetValue(int value)
     {
         textCoins.text = "+" + value;
     }

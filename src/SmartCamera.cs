@@ -130,12 +130,12 @@ public class SmartCamera : MonoBehaviour
         float ratio = (float)Screen.width / (float)Screen.height;
         float orthSizeX = (orthoSize * ratio);
         float orthSizeY = orthoSize;
-        float targetHalfSzie = 2.75f;
+        float targetHalfSize = 2.75f;
 
         // Shifts left by 27.5% of the full view width so the target sits off-centre, and
-        // vertically from half of targetHalfSzie plus a one-unit margin.
+        // vertically from half of targetHalfSize plus a one-unit margin.
         return new Vector3(target.position.x - 0.275f*orthSizeX*2, target.position.y
-            + targetHalfSzie/2 - orthSizeY + 1f, anchor.position.z);
+            + targetHalfSize/2 - orthSizeY + 1f, anchor.position.z);
     }
 
     

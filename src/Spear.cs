@@ -22,7 +22,7 @@ public class Spear : MonoBehaviour
 	/// Launch force magnitude. The aim preview uses the same value, so the drawn path matches the
 	/// throw.
 	/// </summary>
-	private float strench = 1200f;
+	private float strength = 1200f;
 
 	private void Awake()
 	{
@@ -76,7 +76,7 @@ public class Spear : MonoBehaviour
 	{
 		float rad = transform.eulerAngles.z * Mathf.Deg2Rad;
 		// Pushes along the spear's facing. Example: z = 90 gives (0, 1200).
-		Vector2 f = new Vector2(Mathf.Cos(rad) * strench, Mathf.Sin(rad) * strench);
+		Vector2 f = new Vector2(Mathf.Cos(rad) * strength, Mathf.Sin(rad) * strength);
 		rigBody.AddForce(f);
 		sr.sortingLayerName = "Spears";
 
@@ -108,7 +108,7 @@ public class Spear : MonoBehaviour
 		if (lr.enabled)
 		{
 			float rad = transform.eulerAngles.z * Mathf.Deg2Rad;
-			Vector2 f = new Vector2(Mathf.Cos(rad) * strench, Mathf.Sin(rad) * strench);
+			Vector2 f = new Vector2(Mathf.Cos(rad) * strength, Mathf.Sin(rad) * strength);
 			DrawMovementLine(f);
 		}
 	}
