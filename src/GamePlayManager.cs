@@ -103,7 +103,7 @@ public class GamePlayManager : MonoBehaviour
         float endXPos = rightBorder + 10;
         float yPos = bottomBorder;
         
-        enemyOnGround = Instantiate(prefabRagdollEnemy1) as GameObject;
+        enemyOnGround = Instantiate(prefabRagdollEnemy1);
         enemyOnGround.transform.position = new Vector3(endXPos, yPos, 0);
 
         AddWeaponAndHelmetToRagdoll(enemyOnGround.GetComponent<Ragdoll>());
@@ -123,7 +123,7 @@ public class GamePlayManager : MonoBehaviour
         // Platforms sit at least 3 units above the ground.
         float yPos = Random.Range(bottomBorder + 3, topBorder);
 
-        enemyOnPlatform = Instantiate(prefabRagdollEnemy2) as GameObject;
+        enemyOnPlatform = Instantiate(prefabRagdollEnemy2);
         enemyOnPlatform.transform.position = new Vector3(endXPos, yPos, 0);
 
         // The platform prefab must have a MovePlatform with a ragdoll, or this throws before the
@@ -203,20 +203,18 @@ public class GamePlayManager : MonoBehaviour
             // Turned 130 degrees so the spray points the intended way.
             rot.z += 130f;
 
-            GameObject newBlood;
-
             // A head hit takes precedence over death in picking the bigger effect.
             if (isHead)
             {
-                newBlood = Instantiate(prefabBloodMax, position, Quaternion.Euler(rot)) as GameObject;
+                Instantiate(prefabBloodMax, position, Quaternion.Euler(rot));
             }
             else if (isDead)
             {
-                newBlood = Instantiate(prefabBloodMiddle, position, Quaternion.Euler(rot)) as GameObject;
+                Instantiate(prefabBloodMiddle, position, Quaternion.Euler(rot));
             }
             else
             {
-                newBlood = Instantiate(prefabBloodMin, position, Quaternion.Euler(rot)) as GameObject;
+                Instantiate(prefabBloodMin, position, Quaternion.Euler(rot));
             }
         }
     }
@@ -226,7 +224,7 @@ public class GamePlayManager : MonoBehaviour
         float xPos = Random.Range(leftBorder, rightBorder);
         float yPos = Random.Range(bottomBorder + 3, topBorder);
 
-        var newObj = Instantiate(prefabHeart) as GameObject;
+        var newObj = Instantiate(prefabHeart);
         newObj.transform.position = new Vector3(xPos,yPos,0);
 
         // The first heart comes 15 s after play starts, then one every 15–25 s.

@@ -59,7 +59,7 @@ public class SmartCamera : MonoBehaviour
 
     private void GoToAnchor()
     {
-        float ratio = (float)Screen.width / (float)Screen.height;
+        float ratio = (float)Screen.width / Screen.height;
         
         // Offsets by half the view width and height, so the anchor marks the bottom-left corner of
         // the view.
@@ -127,7 +127,7 @@ public class SmartCamera : MonoBehaviour
 
     Vector3 CalculateAnchorPositionForShop(float orthoSize)
     {
-        float ratio = (float)Screen.width / (float)Screen.height;
+        float ratio = (float)Screen.width / Screen.height;
         float orthSizeX = (orthoSize * ratio);
         float orthSizeY = orthoSize;
         float targetHalfSize = 2.75f;
