@@ -107,11 +107,11 @@ public class GamePlayManager : MonoBehaviour
         enemyOnGround.transform.position = new Vector3(endXPos, yPos, 0);
 
         AddWeaponAndHelmetToRagdoll(enemyOnGround.GetComponent<Ragdoll>());
-        var moveEntity1 = enemyOnGround.GetComponent<MoveEnemy>();
+        var moveEnemy = enemyOnGround.GetComponent<MoveEnemy>();
         
-        if (moveEntity1)
+        if (moveEnemy)
         {
-            moveEntity1.MoveTo(new Vector3(endXPos, yPos, 0), new Vector3(xPos, yPos, 0));
+            moveEnemy.MoveTo(new Vector3(endXPos, yPos, 0), new Vector3(xPos, yPos, 0));
         }
     }
 
@@ -129,11 +129,11 @@ public class GamePlayManager : MonoBehaviour
         // The platform prefab must have a MovePlatform with a ragdoll, or this throws before the
         // null check below.
         AddWeaponAndHelmetToRagdoll(enemyOnPlatform.GetComponent<MovePlatform>().ragdoll);
-        var moveEntity2 = enemyOnPlatform.GetComponent<MovePlatform>();
+        var movePlatform = enemyOnPlatform.GetComponent<MovePlatform>();
 
-        if (moveEntity2)
+        if (movePlatform)
         {
-            moveEntity2.MoveTo(new Vector3(endXPos, yPos, 0), new Vector3(xPos, yPos, 0),true);
+            movePlatform.MoveTo(new Vector3(endXPos, yPos, 0), new Vector3(xPos, yPos, 0),true);
         }
     }
 

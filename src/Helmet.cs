@@ -44,11 +44,11 @@ public class Helmet : MonoBehaviour {
         coll.enabled = false;
         Destroy(gameObject, 4);
 
-        var singleRegSh = GetComponent<RegisterShadow>();
+        var regShadow = GetComponent<RegisterShadow>();
 
-        if (singleRegSh)
+        if (regShadow)
         {
-            ShadowsManager.instance.RemoveShadow(singleRegSh);
+            ShadowsManager.instance.RemoveShadow(regShadow);
         }
     }
 
