@@ -9,11 +9,11 @@ using UnityEngine.SceneManagement;
 using Xunit;
 using Object = UnityEngine.Object;
 
-/// <summary>One test a job of shared/JOBS.md, numbered as there.</summary>
+/// <summary>One test a job the game offers.</summary>
 public class JobTests : Play
 {
     [Fact]
-    public void J01_AimTurnsTheArmAndShowsThePath()
+    public void AimTurnsTheArmAndShowsThePath()
     {
         Game.Do("aim 10");
         Assert.Equal(10, Player.GetComponent<AimingController>().aimingTransform.eulerAngles.z, 3);
@@ -24,7 +24,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void J02_ThrowFliesAlongTheAimWithForce1200()
+    public void ThrowFliesAlongTheAimWithForce1200()
     {
         Spear spear = Throw(10);
         Assert.False(Player.weapon.GetComponent<LineRenderer>().enabled);
@@ -35,7 +35,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void J03_SpearInABodyPartDamagesHoldsAndBleeds()
+    public void SpearInABodyPartDamagesHoldsAndBleeds()
     {
         Ragdoll enemy = Enemy();
         Spear spear = Throw(0);
@@ -47,7 +47,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void J04_PlayBringsArmedEnemiesAndHearts()
+    public void PlayBringsArmedEnemiesAndHearts()
     {
         Game.Do("play");
         Wait(16);
@@ -58,7 +58,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void J05_EnemyAimsAtThePlayerAndThrowsAgain()
+    public void EnemyAimsAtThePlayerAndThrowsAgain()
     {
         Enemy();
         var thrown = new HashSet<Spear>();
@@ -82,7 +82,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void J06_DeathGoesLimpDropsTheWeaponAndEndsTheGameForThePlayer()
+    public void DeathGoesLimpDropsTheWeaponAndEndsTheGameForThePlayer()
     {
         Game.Do("play");
         Ragdoll enemy = Enemy();
@@ -103,7 +103,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void J07_KillScoresCoinsAndPopsUpPlusOne()
+    public void KillScoresCoinsAndPopsUpPlusOne()
     {
         Game.Do("play");
         Enemy();
@@ -117,7 +117,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void J08_BustersAppearInTurnWorkAndReload()
+    public void BustersAppearInTurnWorkAndReload()
     {
         Game.Do("play");
         Wait(2.05f);
@@ -147,7 +147,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void J09_SpearThroughAHeartHealsAndFliesOn()
+    public void SpearThroughAHeartHealsAndFliesOn()
     {
         GameObject heart = Object.Instantiate(GamePlayManager.instance.prefabHeart);
         heart.transform.position = new Vector3(0, -4.2f);
@@ -162,7 +162,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void J10_HelmetTakesHeadHitsUntilItDrops()
+    public void HelmetTakesHeadHitsUntilItDrops()
     {
         Ragdoll enemy = Enemy("skin2");
         Helmet helmet = All<Helmet>().Single();
@@ -184,7 +184,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void J11_UnlockOpensAnItemAndShowsThePanelAgainOnM()
+    public void UnlockOpensAnItemAndShowsThePanelAgainOnM()
     {
         ScoresManager.instance.IncCountHearts();
         SkinsManager.instance.TryUnlockSomething();
@@ -194,7 +194,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void J12_ShopShowsPagesAndCellsAndBuys()
+    public void ShopShowsPagesAndCellsAndBuys()
     {
         string shop = Game.Do("shop");
         Assert.Contains("Title: Healing\n  Description: +1000 health\n  NotMoney: 50", shop);
@@ -213,7 +213,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void J13_GiftPaysOnceThenCountsDown()
+    public void GiftPaysOnceThenCountsDown()
     {
         Assert.Contains("GiftTimer: 00:00:00", Game.Screen());
         string screen = Game.Do("gift");
@@ -226,7 +226,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void J14_GameOverShowsScoresAdsAndRestarts()
+    public void GameOverShowsScoresAdsAndRestarts()
     {
         TextWriter console = Console.Out;
         var printed = new StringWriter();
@@ -253,7 +253,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void J15_VideoButtonFollowsTheAdService()
+    public void VideoButtonFollowsTheAdService()
     {
         Assert.Contains("Video: Watch video", Game.Screen());
         AdmobManager.instance.isRewardedVideoReady = false;
@@ -262,7 +262,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void J16_CameraEasesToEachScreenThenSetsTheBorders()
+    public void CameraEasesToEachScreenThenSetsTheBorders()
     {
         SmartCamera smart = All<SmartCamera>().Single();
         Camera cam = smart.GetComponent<Camera>();
@@ -279,7 +279,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void J17_PlatformSlidesInThenLeavesWithItsSpears()
+    public void PlatformSlidesInThenLeavesWithItsSpears()
     {
         Game.Do("play");
         GamePlayManager.instance.SetBorders(2, 2, 0, -6.1f);
@@ -300,7 +300,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void J18_CloudsDriftAndWrapAtTheirHeight()
+    public void CloudsDriftAndWrapAtTheirHeight()
     {
         Cloud[] clouds = All<Cloud>();
         Assert.All(clouds, c => Assert.InRange(c.transform.localPosition.y, 5, 15));
@@ -313,7 +313,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void J19_SoundPlaysOnlyWhileSoundIsOn()
+    public void SoundPlaysOnlyWhileSoundIsOn()
     {
         Assert.True(Throw(0).GetComponent<AudioSource>().isPlaying);
         SoundManager.instance.isSound = false;
@@ -321,7 +321,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void J20_ShadowsLieUnderTheirTargetsUntilTheyGo()
+    public void ShadowsLieUnderTheirTargetsUntilTheyGo()
     {
         Transform shadows = ShadowsManager.instance.transform;
         int before = shadows.Cast<Transform>().Count();
@@ -336,7 +336,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void J21_JointLimitsFollowPoseAndMirroringAndPhysicsSwitches()
+    public void JointLimitsFollowPoseAndMirroringAndPhysicsSwitches()
     {
         JointAngleLimits2D player = Player.head.GetComponent<HingeJoint2D>().limits;
         JointAngleLimits2D enemy = Enemy().head.GetComponent<HingeJoint2D>().limits;
@@ -351,7 +351,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void J22_BloodRemovesItselfAfterFiveSeconds()
+    public void BloodRemovesItselfAfterFiveSeconds()
     {
         Enemy();
         Throw(0);
@@ -368,7 +368,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void J23_HealthBarEasesToTheNewFillAndGoesAtZero()
+    public void HealthBarEasesToTheNewFillAndGoesAtZero()
     {
         HealthBar bar = Player.healthBar;
         Player.SetDamage(1, "telo", Vector2.zero, Vector2.zero);
@@ -385,7 +385,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void J24_DebugObjectShowsOnlyInDebug()
+    public void DebugObjectShowsOnlyInDebug()
     {
         Assert.DoesNotContain("Debug mode", Game.Screen());
         Host.Scene("Game", () =>
@@ -399,7 +399,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void J25_PolygonAreaAndWindingAndSegmentOrder()
+    public void PolygonAreaAndWindingAndSegmentOrder()
     {
         var square = new List<Vector2> { new Vector2(0, 0), new Vector2(2, 0), new Vector2(2, 2), new Vector2(0, 2) };
         Assert.Equal(4, new Polygon(square).Area());
